@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class leaderBoardScript : MonoBehaviour {
+	
+	// Use this for initialization
+	public virtual void Start () {
+		string mated_text = "";
+		SaveScore.Load ();
+		// A zero score is added so the list holds entries before getLeaderBoard; the loop below
+		// reads exactly ten.
+		SaveScore.AddScore (new Something (0));
+		string[] leaderboard = SaveScore.getLeaderBoard ();
+		for (int i = 0; i < 10; i++) {
+			mated_text += (leaderboard[i] + "\n");
+		}
+		text.text = mated_text;
+	}
+	
+	// Update is called once per frame
+	public virtual void Update () {
+		
+	}
+
+	public Text text;
+
+}
