@@ -137,6 +137,7 @@ public class barScript : MonoBehaviour
 		isShooting = false;
 		isColorSelected = false;
 		effects [colorIndex].SetActive (true);
+		musicPlayerBhv.playSound (colorIndex);
 		// A miss locks the bar for blockDelay seconds and hides both effects until the lock ends.
 		if (!isRightColor(colorIndex)) {
 			blocked = true;

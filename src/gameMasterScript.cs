@@ -158,7 +158,8 @@ public class gameMasterScript : MonoBehaviour
 		int correct = 0;
 		// Every boat hears the colour, so a single press can pop a balloon on several boats at
 		// once.
-		for (int i = 0; i < fishers.length; i++) {
+		// The walk runs backwards, since a boat that sinks leaves the list.
+		for (int i = fishers.length - 1; i >= 0; i--) {
 			GameObject fisher = (GameObject)fishers [i];
 			var fisherBhv = ((fisherScript)fisher.GetComponent (typeof(fisherScript)));
 			var test = fisherBhv.listenColor (color);
