@@ -12,22 +12,17 @@ public static class Program
 	public static void Main ()
 	{
 		Scenes.Register ();
-		SceneManager.LoadScene ("menu");
-		Engine.Frame (0);
+		Load ("menu");
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
 			var words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			float seconds = 0;
 			if (words.Length == 1 && words [0] == "press") {
-				Engine.Press ("Jump");
-				Engine.Frame (frame);
+				Press ();
 			} else if (words.Length == 1 && words [0] == "release") {
-				Engine.Release ("Jump");
-				Engine.Frame (frame);
+				Release ();
 			} else if (words.Length == 2 && words [0] == "wait" && float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0) {
-				for (int i = (int)Math.Round (seconds * 30); i > 0; i--) {
-					Engine.Frame (frame);
-				}
+				Wait (seconds);
 			} else if (words.Length == 1 && words [0] == "look") {
 				foreach (var root in Engine.roots.ToArray ()) {
 					Look (root, "");
@@ -35,6 +30,32 @@ public static class Program
 			} else {
 				Console.WriteLine ("usage: press | release | wait SECONDS | look");
 			}
+		}
+	}
+
+	// The scene is built at the end of a frame of no length; its scripts start on the next frame.
+	public static void Load (string scene)
+	{
+		SceneManager.LoadScene (scene);
+		Engine.Frame (0);
+	}
+
+	public static void Press ()
+	{
+		Engine.Press ("Jump");
+		Engine.Frame (frame);
+	}
+
+	public static void Release ()
+	{
+		Engine.Release ("Jump");
+		Engine.Frame (frame);
+	}
+
+	public static void Wait (float seconds)
+	{
+		for (int i = (int)Math.Round (seconds * 30); i > 0; i--) {
+			Engine.Frame (frame);
 		}
 	}
 

@@ -1,13 +1,13 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Program;
 
-// Each job through the scenes that play/ builds. The stand-in's state is shared, so the tests stay in
-// one class and run one after another.
+// Each job through the scenes that play/ builds, with the start's own commands. The stand-in's
+// state is shared, so the tests stay in one class and run one after another.
+
 public class GameTests
 {
 	const float frame = 1f / 30;
@@ -193,31 +193,6 @@ public class GameTests
 			Wait (frame);
 		}
 		Release ();
-	}
-
-	static void Load (string scene)
-	{
-		SceneManager.LoadScene (scene);
-		Engine.Frame (0);
-	}
-
-	static void Wait (float seconds)
-	{
-		for (int i = (int)Math.Round (seconds * 30); i > 0; i--) {
-			Engine.Frame (frame);
-		}
-	}
-
-	static void Press ()
-	{
-		Engine.Press ("Jump");
-		Engine.Frame (frame);
-	}
-
-	static void Release ()
-	{
-		Engine.Release ("Jump");
-		Engine.Frame (frame);
 	}
 
 	static T Find<T> () where T : Component => FindAll<T> ().FirstOrDefault ();
