@@ -9,6 +9,7 @@ public class tailScript : MonoBehaviour {
 	public float rotatePercent;
 
 	public virtual void Update () {
+		float lastPercent = rotatePercent;
 		rotatePercent += speed * Time.deltaTime;
 		if (rotatePercent >= 1) {
 			rotatePercent = 1;
@@ -17,8 +18,8 @@ public class tailScript : MonoBehaviour {
 			rotatePercent = 0;
 			speed *= -1;
 		}
-		// The rotation speed follows the sign of speed, swinging the object back and forth across
+		// The rotation follows rotatePercent, swinging the object back and forth across
 		// the range between lowerLimit and upperLimit.
-		gameObject.transform.Rotate (0, 0, (upperLimit - lowerLimit) * speed * Time.deltaTime);
+		gameObject.transform.Rotate (0, 0, (upperLimit - lowerLimit) * (rotatePercent - lastPercent));
 	} 
 }
