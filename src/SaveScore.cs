@@ -4,11 +4,11 @@ using System.IO;
 using System.Linq;
 
 // One round's score.
-public class Something
+public class Score
 {
 	public int score;
 
-	public Something (int score)
+	public Score (int score)
 	{
 		this.score = score;
 	}
@@ -17,7 +17,7 @@ public class Something
 // The saved scores: a plain text file under Application.persistentDataPath, one score a line.
 public class SaveScore
 {
-	private static List<Something> scores = new List<Something> ();
+	private static List<Score> scores = new List<Score> ();
 
 	private static string path {
 		get { return Path.Combine (Application.persistentDataPath, "scores.txt"); }
@@ -25,17 +25,17 @@ public class SaveScore
 
 	public static void Load ()
 	{
-		scores = new List<Something> ();
+		scores = new List<Score> ();
 		if (File.Exists (path)) {
 			foreach (string line in File.ReadAllLines (path)) {
-				scores.Add (new Something (int.Parse (line)));
+				scores.Add (new Score (int.Parse (line)));
 			}
 		}
 	}
 
-	public static void AddScore (Something something)
+	public static void AddScore (Score score)
 	{
-		scores.Add (something);
+		scores.Add (score);
 	}
 
 	public static void Save ()

@@ -143,7 +143,7 @@ public class gameMasterScript : MonoBehaviour
 			if (endGameTime < Time.time) {
 				end = true;
 				SaveScore.Load();
-				SaveScore.AddScore(new Something(score));
+				SaveScore.AddScore(new Score(score));
 				SaveScore.Save();
 				Destroy(bar);
 				foreach (GameObject fisher in fishers) {

@@ -9,7 +9,7 @@ public class leaderBoardScript : MonoBehaviour {
 		SaveScore.Load ();
 		// A zero score is added so the list holds entries before getLeaderBoard; the loop below
 		// reads exactly ten.
-		SaveScore.AddScore (new Something (0));
+		SaveScore.AddScore (new Score (0));
 		string[] leaderboard = SaveScore.getLeaderBoard ();
 		for (int i = 0; i < 10; i++) {
 			mated_text += (leaderboard[i] + "\n");

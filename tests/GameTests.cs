@@ -128,10 +128,10 @@ public class GameTests
 	{
 		File.Delete (scores);
 		SaveScore.Load ();
-		SaveScore.AddScore (new Something (4));
-		SaveScore.AddScore (new Something (9));
+		SaveScore.AddScore (new Score (4));
+		SaveScore.AddScore (new Score (9));
 		SaveScore.Save ();
-		SaveScore.AddScore (new Something (100));
+		SaveScore.AddScore (new Score (100));
 		Load ("leaderboard");
 		Wait (frame);
 		Assert.Equal ("1. 9\n2. 4\n3. 0\n4. -\n5. -\n6. -\n7. -\n8. -\n9. -\n10. -\n", Find<leaderBoardScript> ().text.text);
