@@ -5,16 +5,16 @@ public class leaderBoardScript : MonoBehaviour {
 	
 	// Use this for initialization
 	public virtual void Start () {
-		string mated_text = "";
+		string boardText = "";
 		SaveScore.Load ();
 		// A zero score is added so the list holds entries before getLeaderBoard; the loop below
 		// reads exactly ten.
 		SaveScore.AddScore (new Score (0));
 		string[] leaderboard = SaveScore.getLeaderBoard ();
 		for (int i = 0; i < 10; i++) {
-			mated_text += (leaderboard[i] + "\n");
+			boardText += (leaderboard[i] + "\n");
 		}
-		text.text = mated_text;
+		text.text = boardText;
 	}
 	
 	// Update is called once per frame
