@@ -154,7 +154,6 @@ public class gameMasterScript : MonoBehaviour
 	}
 	
 	public virtual bool emitColor(int color) {
-		bool is_color = false;
 		int correct = 0;
 		// Every boat hears the colour, so a single press can pop a balloon on several boats at
 		// once.
@@ -162,8 +161,7 @@ public class gameMasterScript : MonoBehaviour
 		for (int i = fishers.length - 1; i >= 0; i--) {
 			GameObject fisher = (GameObject)fishers [i];
 			var fisherBhv = ((fisherScript)fisher.GetComponent (typeof(fisherScript)));
-			var test = fisherBhv.listenColor (color);
-			if(test){
+			if(fisherBhv.listenColor (color)){
 				correct++;
 			}
 		}
@@ -207,8 +205,7 @@ public class gameMasterScript : MonoBehaviour
 	{
 		var min = midPoint - range;
 		// Uniform value in midPoint plus or minus range; for 3 and 1 it lies between 2 and 4.
-		var final = min + (2 * range * UnityEngine.Random.value);
-		return final;
+		return min + (2 * range * UnityEngine.Random.value);
 	}
 	
 	

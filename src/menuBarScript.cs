@@ -47,8 +47,7 @@ public class menuBarScript : MonoBehaviour {
 	}
 
 	public virtual void checkUp() {
-		bool isJumping = true; 
-		if (Input.GetButtonUp("Jump") && isPressioned == isJumping) {
+		if (Input.GetButtonUp("Jump") && isPressioned) {
 			enterSceneTime = 0;
 			deltaTime = Time.time - timePressed;
 			// A short release moves to the next option; a release after timeWait loads the scene.
